@@ -100,6 +100,7 @@ public class BustedPolice : MonoBehaviour
 
     void payingFine()
     {
+        EventHandlers.updateCash(-fine);
         GameManager.Instance.setPoliceStatus(false);
         gameObject.SetActive(false);
     }

@@ -118,7 +118,7 @@ public class EventHandlers : MonoBehaviour
 
     public static void UpdateGameTime(float time)
     {
-        PlayerPrefs.SetFloat("GameTime", time - getGameTime());
+        PlayerPrefs.SetFloat("GameTime", getGameTime() + time);
 
         if (OnGameTimeUpdated != null)
         {

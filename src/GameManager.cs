@@ -335,6 +335,7 @@ public class GameManager : MonoBehaviour {
     public bool missionCall = false;
     public void ShowNewMissionCall()
     {
+        uiManager.ShowCaller(true);
     }
     /// <summary>
     /// Accepting delays the next call by 240 s and declining by 120 s; both add to whatever

@@ -22,6 +22,10 @@ public class GameplayPause : MonoBehaviour {
 		Time.timeScale = 0;
 		SensSlider.value = PlayerPrefs.GetFloat("MouseSensitivity");
 		SensValue = SensSlider.value;
+		YesBtn.onClick.RemoveAllListeners ();
+		YesBtn.onClick.AddListener (() => { LeaveThisMission (); GoToMainMenu (); });
+		NoBtn.onClick.RemoveAllListeners ();
+		NoBtn.onClick.AddListener (() => ClosePanel ());
 	}
 	void OnDisable()
 	{
@@ -52,8 +56,7 @@ public class GameplayPause : MonoBehaviour {
 	/// </summary>
 	public void UpdateSensTxt(float Value)
 	{ 
-		// In the "0.0f" format the f is a literal, so 2.5 shows as "2.5f".
-		SensTxt.text = Value.ToString ("0.0f");
+		SensTxt.text = Value.ToString ("0.0");
 		SensValue = Value;
 		PlayerPrefs.SetFloat("MouseSensitivity",Value);
 		vThirdPersonCamera.instance._userSenstivity = Value;

@@ -15,7 +15,7 @@ public class HeliAIController : MonoBehaviour
     SWS.splineMove _splineMove;
     public bool startMove;
     [HideInInspector] public AudioSource audioSource;
-    [HideInInspector] public KS_GameController _gameController;
+    [HideInInspector] public GameController _gameController;
 
     [Header("--------Power-------")]
     public Engine engine;
@@ -62,7 +62,7 @@ public class HeliAIController : MonoBehaviour
 
         // The helicopter starts at full power.
         engine.currentPower = engine.power;
-        _gameController = KS_GameController.Instance;
+        _gameController = GameController.instance;
         _splineMove = gameObject.GetComponent<SWS.splineMove>();
         // totalCommandoCount is set to the number of entries of every enemy type. With several
         // helicopters, the last one to wake decides the value.

@@ -17,7 +17,7 @@ public class MissionCheckPoint : MonoBehaviour
 
         // Registration runs in Start, not Awake, so the game controller's reference class and
         // mission manager are expected to exist by the first frame.
-        KS_GameController.Instance.RefClass.MissionManager.AddMissonItem(priorityIndex, missionType, this.gameObject, missionObject, CamFollowObj);
+        GameController.instance.RefClass.MissionManager.AddMissonItem(priorityIndex, missionType, this.gameObject, missionObject, CamFollowObj);
 
     }
     void OnEnable()

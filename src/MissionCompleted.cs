@@ -88,7 +88,7 @@ public class MissionCompleted : MonoBehaviour
         }
         // Advances the mission even when returning to the menu, so accepting and next both move
         // progression forward; restart does not.
-        KS_GameController.Instance.SetNextMission();
+        GameController.instance.SetNextMission();
         // If the prefab is missing the method returns early, so the reward is already paid but the
         // screen stays open and can be clicked again.
         if (Resources.Load("LoadingPanel") == null){
@@ -116,7 +116,7 @@ public class MissionCompleted : MonoBehaviour
     }
     void NextMission()
     {
-        KS_GameController.Instance.SetNextMission();
+        GameController.instance.SetNextMission();
         GameManager.Instance.AcceptReward(reward);
         if (Resources.Load("LoadingPanel") == null){
             print("Please Check the prefab , it is available or not , or have changed the name of the prefab" );

@@ -75,6 +75,8 @@ public class PlayerDeadUI : MonoBehaviour
         }
     }
     void watchVideo(){
+        GameManager.Instance.RecoverPlayer();
+        gameObject.SetActive(false);
     }
     public void CallBackForVideo(bool status){
         if(status){

@@ -64,6 +64,7 @@ public class PoliceFine : MonoBehaviour
     }
 
     public void PayMyFine(){
+        EventHandlers.updateCash(-FineValue);
         GameManager.Instance.setPoliceStatus(false);
         gameObject.SetActive(false);
     }

@@ -24,6 +24,7 @@ public class UIGameController : MonoBehaviour {
 	}
 
 	void  ShowInfoPanel(bool isShow) {
+		InfoPanel.SetActive (isShow);
 	}
 
 	public void ShowInfo(){
@@ -35,8 +36,7 @@ public class UIGameController : MonoBehaviour {
 	}
 
 	public void RestartGame() {
-		// Restarting loads the scene named "Main", so that name must match a scene in the build
-		// settings.
-		Application.LoadLevel ("Main");
+		// Restarting reloads the gameplay scene.
+		Application.LoadLevel ("Gameplay");
 	}
 }

@@ -1,0 +1,9 @@
+/// <summary>
+/// Kinds of mission checkpoint.
+/// </summary>
+public enum MissionTypes
+{
+    CommandoFight,
+    EleminateEnemy,
+    TanksBattle
+}

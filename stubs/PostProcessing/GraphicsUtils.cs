@@ -1,0 +1,12 @@
+// Stand-in for the Post-processing Stack's GraphicsUtils: destroys an engine object.
+namespace UnityEngine.PostProcessing
+{
+    public static class GraphicsUtils
+    {
+        public static void Destroy(Object obj)
+        {
+            if (obj != null)
+                Object.Destroy(obj);
+        }
+    }
+}
