@@ -24,6 +24,7 @@ public static class Commands
   send NAME METHOD ARGS  call a public method of a script on that object
   wait SECONDS           run frames for that long
   look                   print texts, slider values, image fills, sound sources
+  where NAME             print an object's position and rotation
   help                   this list";
 
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -133,6 +134,13 @@ public static class Commands
             case "look":
                 Look();
                 break;
+            case "where":
+            {
+                Need(a, 2);
+                var t = Find(a[1], true).transform;
+                Console.WriteLine(a[1] + " at " + t.position + " turned " + t.eulerAngles);
+                break;
+            }
             default:
                 throw new CommandException("unknown command " + a[0] + " (try help)");
         }

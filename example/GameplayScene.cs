@@ -202,7 +202,7 @@ public static class GameplayScene
         pause.DescriptionTxt = Label("PauseDescription", pausePanel, "Leave this mission?");
         pause.SensSlider = Slider("SensSlider", pausePanel, 0.1f, 5f);
         pause.SensTxt = Label("SensTxt", pausePanel);
-        pause.SensSlider.onValueChanged.AddListener(pause.UpdateSensTxt);
+        Engine.Wire(pause.SensSlider.onValueChanged, pause.UpdateSensTxt);
         pause.NoBtn = Button("PauseNo", pausePanel);
         pause.YesBtn = Button("PauseYes", pausePanel);
         Button("PauseBtn", hud, () => pausePanel.gameObject.SetActive(true));
@@ -374,8 +374,8 @@ public static class GameplayScene
         for (int i = 0; i < 5; i++)
         {
             var e = new UnityEvent();
-            if (i < 4) e.AddListener(heli.WorkOnSWS);
-            else e.AddListener(heli.DestroyAtTheEnd);
+            if (i < 4) Engine.Wire(e, heli.WorkOnSWS);
+            else Engine.Wire(e, heli.DestroyAtTheEnd);
             move.events.Add(e);
         }
         heli.specialEnemy.Enemies = new[]
