@@ -170,7 +170,7 @@ public class MainMenuUIController : MonoBehaviour
 
 	public void SetCashOnStart()
 	{
-		totalCash = PlayerPrefs.GetInt ("TotalCash", 0);
+		totalCash = EventHandlers.getTotalCash ();
 		cashText.text = totalCash.ToString ();
 	}
 

@@ -83,8 +83,7 @@ public class PlayerDeadUI : MonoBehaviour
         }
     }
     void payingRecoveryFee(){
-        // Subtracts the fine with no balance check, so TotalCash can go negative.
-        PlayerPrefs.SetInt("TotalCash",PlayerPrefs.GetInt("TotalCash")-fine);
+        EventHandlers.updateCash(-fine);
         GameManager.Instance.RecoverPlayer();
         gameObject.SetActive(false);
     }

@@ -58,7 +58,7 @@ public class SceneLoading : MonoBehaviour
         {
             // Unity reports progress only up to 0.9 before activation, so the bar may stop near
             // 90% before the scene switches.
-            fillerAmount = 0;
+            fillerAmount = AsyncLoading.progress;
             percentage = fillerAmount * 100;
             BarFiller.fillAmount = fillerAmount;
             PercentageTxt.text = Mathf.RoundToInt(percentage).ToString("00") + "%";

@@ -312,7 +312,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
         }
 
@@ -351,7 +351,7 @@ namespace UnityEngine
                 foreach (var item in (IList)v) nl.Add(Known(CopyValue(item, map)));
                 return nl;
             }
-            if ((type.Attributes & TypeAttributes.Serializable) == 0) return Unserialized;
+            if (!type.IsDefined(typeof(SerializableAttribute), false)) return Unserialized;
             var copy = Activator.CreateInstance(type, true);
             map[v] = copy;
             CopyFields(v, copy, map);
