@@ -268,7 +268,7 @@ public class GameManager : MonoBehaviour {
             // CurrentMission.typeOfLevel.
             if(MissionTakenPoint.typeOfLevel == MissionPoint.LevelType.Bike_Steeling_Roaming || MissionTakenPoint.typeOfLevel == MissionPoint.LevelType.Vehicle_Steeling_Roaming)
             {
-                if (isOnRide_Bike || isOnRide_Car) RideTime += Time.deltaTime;
+                if (MissionTakenPoint.typeOfLevel == MissionPoint.LevelType.Bike_Steeling_Roaming ? isOnRide_Bike : isOnRide_Car) RideTime += Time.deltaTime;
 
                 if (uiManager)
                 {
