@@ -87,9 +87,8 @@ public static class Commands
                 Need(a, 4);
                 var go = Find(a[1]);
                 var pos = new Vector2(Num(a[2]), Num(a[3]));
-                Vector2 last;
-                bool down = !touches.TryGetValue(go, out last);
-                var data = new PointerEventData { position = pos, delta = down ? Vector2.zero : pos - last };
+                bool down = !touches.ContainsKey(go);
+                var data = new PointerEventData { position = pos };
                 touches[go] = pos;
                 if (down)
                     foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);

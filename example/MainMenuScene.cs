@@ -139,11 +139,9 @@ public static class MainMenuScene
         var go = new GameObject(name);
         go.transform.SetParent(parent, false);
         var source = go.AddComponent<AudioSource>();
-        source.playOnAwake = music;
         if (music)
         {
             source.clip = new AudioClip { name = name };
-            source.loop = true;
             source.Play();
         }
         return source;

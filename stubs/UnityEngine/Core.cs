@@ -14,18 +14,15 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 1f / 60f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
     }
 
     public static partial class Debug
     {
         public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Engine.Print("Warning: " + message); }
         public static void LogError(object message) { Engine.Print("Error: " + message); }
         public static void LogException(Exception exception) { Engine.LogException(exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
     }
 
     public enum KeyCode
@@ -45,7 +42,6 @@ namespace UnityEngine
     {
         public static int loadedLevel { get; internal set; }
         public static string identifier { get { return "com.example.gamestudio.citygame"; } }
-        public static bool isPlaying { get { return true; } }
         public static void LoadLevel(string name) { LoadLevel(Engine.SceneIndex(name)); }
         public static void LoadLevel(int index) { Engine.LoadAsync(index)?.Activate(); }
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadAsync(Engine.SceneIndex(name)); }
@@ -74,7 +70,6 @@ namespace UnityEngine
     public static partial class Resources
     {
         public static Object Load(string path) { return Engine.resources.TryGetValue(path, out var o) ? o : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     public partial class YieldInstruction { }
@@ -91,7 +86,6 @@ namespace UnityEngine
     {
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
         internal void Activate() { progress = 0.9f; }
     }
 
@@ -114,7 +108,5 @@ namespace UnityEngine.SceneManagement
     {
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Application.LoadLevelAsync(sceneBuildIndex); }
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Application.LoadLevel(sceneBuildIndex); }
     }
 }

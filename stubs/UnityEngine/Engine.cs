@@ -36,7 +36,6 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool HasQuit;
         public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
-        public static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.Key); } }
 
         public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
         public static void RegisterResource(string path, Object asset) { resources[path] = asset; }

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public partial class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
         /// <summary>The enabled camera tagged "MainCamera".</summary>
         public static Camera main
         {
@@ -31,10 +30,6 @@ namespace UnityEngine
         }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
 
         /// <summary>Clip events of the bool-driven states (Engine.AddAnimationEvent) fire at their time.</summary>
         internal override void EngineUpdate()
@@ -58,14 +53,12 @@ namespace UnityEngine
     public partial class AudioSource : Behaviour
     {
         public float volume = 1f;
-        public bool mute, loop, playOnAwake = true;
+        public bool mute;
         public AudioClip clip;
         public bool isPlaying { get; private set; }
         /// <summary>The last clip started, for a look at what would sound.</summary>
         public AudioClip lastPlayed { get; private set; }
         public void Play() { isPlaying = true; lastPlayed = clip; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { lastPlayed = oneShot; }
     }
 
@@ -87,7 +80,6 @@ namespace UnityEngine
         public Shader shader;
         public Color color = Color.white;
         public Material(Shader shader) { this.shader = shader; name = shader.name; }
-        public Material(Material source) { shader = source.shader; name = source.name; color = source.color; floats = new Dictionary<int, float>(source.floats); }
         public void SetFloat(int nameID, float value) { floats[nameID] = value; }
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public float GetFloat(int nameID) { return floats.TryGetValue(nameID, out var v) ? v : 0f; }
@@ -98,17 +90,14 @@ namespace UnityEngine
     {
         public bool enabled = true;
         Material m_Material;
-        public Material sharedMaterial;
         /// <summary>The renderer's own material, made on first use.</summary>
         public Material material
         {
-            get { return m_Material ?? (m_Material = sharedMaterial != null ? new Material(sharedMaterial) : new Material(Shader.Find("Standard"))); }
+            get { return m_Material ?? (m_Material = new Material(Shader.Find("Standard"))); }
             set { m_Material = value; }
         }
     }
     public partial class MeshRenderer : Renderer { }
 
-    public partial class Texture : Object { }
-    public partial class Texture2D : Texture { }
     public partial class Sprite : Object { }
 }

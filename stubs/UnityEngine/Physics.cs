@@ -27,11 +27,10 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public float maxAngularVelocity = 7f;
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public float mass = 1f;
         public bool isKinematic;
         public bool useGravity = true;
         public RigidbodyConstraints constraints;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 
         Vector3 Change(Vector3 v, ForceMode mode)
         {
@@ -59,7 +58,6 @@ namespace UnityEngine
             float scale = radius > 0 ? 1f - dist / radius : 1f;
             AddForce(dir.normalized * force * scale, mode);
         }
-        public void MovePosition(Vector3 p) { transform.position = p; }
     }
 
     public partial class Collision
@@ -157,10 +155,6 @@ namespace UnityEngine
             }
             return hitInfo.collider != null;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
-        }
 
         static float? Enter(Ray r, Bounds b)
         {
@@ -198,7 +192,6 @@ namespace UnityEngine.AI
             hasPath = true;
             return true;
         }
-        public void ResetPath() { hasPath = false; }
 
         internal override void EngineUpdate()
         {

@@ -20,12 +20,8 @@ namespace UnityEngine
             set { m_LocalPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
         public Quaternion rotation { get { return m_Rotation; } set { m_Rotation = value; } }
-        public Quaternion localRotation { get { return m_Rotation; } set { m_Rotation = value; } }
         public Vector3 eulerAngles { get { return m_Rotation.eulerAngles; } set { m_Rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-        public Vector3 lossyScale { get { return localScale; } }
         public Vector3 forward { get { return m_Rotation * Vector3.forward; } set { m_Rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return m_Rotation * Vector3.right; } }
         public Vector3 up { get { return m_Rotation * Vector3.up; } }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
@@ -36,17 +32,6 @@ namespace UnityEngine
         {
             if (index < 0 || index >= children.Count) throw new UnityException("Transform child out of bounds");
             return children[index];
-        }
-
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (var part in n.Split('/'))
-            {
-                t = t.children.Find(c => c.gameObject.name == part);
-                if (t == null) return null;
-            }
-            return t;
         }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -60,8 +45,6 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
             Engine.ActiveChanged(gameObject, was);
         }
-        public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.children.Remove(this); m_Parent.children.Add(this); } }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition)
@@ -69,9 +52,6 @@ namespace UnityEngine
             var dir = worldPosition - position;
             if (dir != Vector3.zero) m_Rotation = Quaternion.LookRotation(dir);
         }
-        public void Translate(Vector3 translation) { position += m_Rotation * translation; }
-        public void Rotate(Vector3 eulers) { m_Rotation = m_Rotation * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
@@ -94,7 +74,6 @@ namespace UnityEngine
 
     public partial class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 anchoredPosition
         {
             get { return new Vector2(m_LocalPosition.x, m_LocalPosition.y); }

@@ -38,15 +38,12 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 
     public partial class BaseEventData { }
     public partial class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public Camera pressEventCamera { get; set; }
     }
 
@@ -63,11 +60,6 @@ namespace UnityEngine
             worldPoint = screenPoint;
             return true;
         }
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            localPoint = screenPoint - (Vector2)rect.position;
-            return true;
-        }
     }
 }
 
@@ -80,7 +72,6 @@ namespace UnityEngine.UI
     public partial class Graphic : UIBehaviour
     {
         [SerializeField] Color m_Color = Color.white;
-        public bool raycastTarget = true;
         public Color color { get { return m_Color; } set { m_Color = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
@@ -88,7 +79,6 @@ namespace UnityEngine.UI
     public partial class Text : Graphic
     {
         [SerializeField] string m_Text = "";
-        public int fontSize = 14;
         public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 
@@ -99,7 +89,6 @@ namespace UnityEngine.UI
         [SerializeField] Sprite m_OverrideSprite;
         public Sprite sprite;
         public Type type;
-        public bool preserveAspect;
         public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : sprite; } set { m_OverrideSprite = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
         public void SetNativeSize() { }
@@ -109,9 +98,7 @@ namespace UnityEngine.UI
     public partial class Selectable : UIBehaviour
     {
         [SerializeField] bool m_Interactable = true;
-        public Graphic targetGraphic;
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
     }
 
     public partial class Button : Selectable
@@ -127,7 +114,6 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         public float minValue = 0f, maxValue = 1f;
-        public bool wholeNumbers;
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         /// <summary>A new value is clamped to the range and raises onValueChanged when it changes.</summary>
         public float value
@@ -136,7 +122,6 @@ namespace UnityEngine.UI
             set
             {
                 float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
                 if (v == m_Value) return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
