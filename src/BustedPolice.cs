@@ -35,6 +35,9 @@ public class BustedPolice : MonoBehaviour
     void OnEnable()
     {
         WatchVideoPanel.SetActive(true);
+        PayCashPanel.SetActive(false);
+        timer = timeToPay;
+        timesUp = false;
         // Clearing before adding keeps one handler per button even when the screen is enabled
         // again.
         PayFineBtn.onClick.RemoveAllListeners();
@@ -56,16 +59,16 @@ public class BustedPolice : MonoBehaviour
     {
         if (!timesUp)
         {
-            timeToPay -= Time.deltaTime;
+            timer -= Time.deltaTime;
             // Clamped so the display never shows a negative time.
-            if(timeToPay < 0)
+            if(timer < 0)
             {
-                timeToPay = 0;
+                timer = 0;
                 timesUp = true;
                 WatchVideoPanel.SetActive(false);
                 PayCashPanel.SetActive(true);
             }
-            TimeSpan time = TimeSpan.FromSeconds(timeToPay);
+            TimeSpan time = TimeSpan.FromSeconds(timer);
             // Seconds truncate, e.g. 4.9 left shows "00h 00m 04s".
             string countDown = string.Format("{0:D2}h {1:D2}m {2:D2}s", time.Hours, time.Minutes, time.Seconds);
             TimeTxt.text = countDown;

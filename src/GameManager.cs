@@ -158,6 +158,11 @@ public class GameManager : MonoBehaviour {
 
         uiManager.UpdateCollectedCash(PlayerPrefs.GetInt("TotalCash"));
         int rand = UnityEngine.Random.Range(0, RandomPlayerPositions.Length);
+
+        if (SoundController.Instance != null)
+        {
+            SoundController.Instance.PlayGamePlaySound();
+        }
     }
 	/// <summary>
 	/// True from AcceptedMission until ResetMissionState; the _start methods refuse new offers
@@ -383,7 +388,7 @@ public class GameManager : MonoBehaviour {
 
         
         // Remove Mission after mission is completed or failed..
-        if (CurrentMission.getMissionPrefab() != null && transform.GetChild(0) && transform.GetChild(0).GetChild(0))
+        if (CurrentMission.getMissionPrefab() != null && transform.GetChild(0) && transform.GetChild(0).childCount > 0)
         {
             // Destroys the first child of the mission container, which is where AcceptedMission
             // put the prefab instance.

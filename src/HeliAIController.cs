@@ -45,7 +45,7 @@ public class HeliAIController : MonoBehaviour
     {
         audioSource = gameObject.GetComponentInChildren<AudioSource>();
 
-        if (PlayerPrefs.GetFloat("SoundVolume") == 0)
+        if (PlayerPrefs.GetFloat("SoundVolume", 0.5f) == 0)
         {
             if (audioSource)
             {

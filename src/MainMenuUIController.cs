@@ -36,9 +36,7 @@ public class MainMenuUIController : MonoBehaviour
             AdsManager.Instance.OnRewardedVideoCallBack += RewardCash;
         }
 
-        // GetFloat returns 0 when "MusicVolume" was never saved, so on a first run the menu music
-        // starts silent.
-        SoundController.Instance.sounds.mainMenuSource.volume = PlayerPrefs.GetFloat("MusicVolume");
+        SoundController.Instance.sounds.mainMenuSource.volume = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
 
         SetCashOnStart();       
 

@@ -17,8 +17,7 @@ public class PlayerDeadUI : MonoBehaviour
     public GameObject PayCashPanel;
     public GameObject WatchVideoPanel;
     /// <summary>
-    /// Counted down in place and never restored here, so re-enabling the same instance keeps the
-    /// time already used.
+    /// Each opening counts down from this again.
     /// </summary>
     public float timeToPay = 5f;
     private bool timesUp;
@@ -27,6 +26,9 @@ public class PlayerDeadUI : MonoBehaviour
     void OnEnable()
     {
         WatchVideoPanel.SetActive(true);
+        PayCashPanel.SetActive(false);
+        timer = timeToPay;
+        timesUp = false;
         PayFineBtn.onClick.RemoveAllListeners();
         PayFineBtn.onClick.AddListener(() => { payingRecoveryFee(); });
 
@@ -44,19 +46,19 @@ public class PlayerDeadUI : MonoBehaviour
     {
         if (timesUp == false)
         {
-            timeToPay -= Time.deltaTime;
+            timer -= Time.deltaTime;
             // Clamped to zero so the displayed time never goes negative; timesUp then stops
             // further updates.
-            if (timeToPay < 0f)
+            if (timer < 0f)
             {
-                timeToPay = 0f;
+                timer = 0f;
                 timesUp = true;
                 WatchVideoPanel.SetActive(false);
                 PayCashPanel.SetActive(true);
             }
 
             // Formatted as hours, minutes, seconds; 5 seconds shows as 00h 00m 05s.
-            System.TimeSpan t = System.TimeSpan.FromSeconds(timeToPay);
+            System.TimeSpan t = System.TimeSpan.FromSeconds(timer);
             string answer = string.Format("{0:D2}h {1:D2}m {2:D2}s",
                     t.Hours,
                     t.Minutes,

@@ -38,7 +38,7 @@ public class SoundController : MonoBehaviour
     void Awake()
     {
         // The static flag keeps only the first instance for the whole session; a later copy in a
-        // reloaded scene removes only this component, not its GameObject.
+        // reloaded scene destroys its whole GameObject.
         if (!isCreated)
         {
             isCreated = true;
@@ -46,7 +46,7 @@ public class SoundController : MonoBehaviour
         }
         else
         {
-            Destroy(this);
+            Destroy(gameObject);
         }
     }
 

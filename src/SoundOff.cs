@@ -6,14 +6,13 @@ public class SoundOff : MonoBehaviour
 	private AudioSource audioSource;
 
 	/// <summary>
-	/// Runs in Awake so the mute state is set before any Start can play the clip. A missing
-	/// "SoundVolume" key reads as 0, so the source starts muted.
+	/// Runs in Awake so the mute state is set before any Start can play the clip.
 	/// </summary>
 	void Awake()
 	{
 		audioSource = gameObject.GetComponent<AudioSource> ();
 
-		if (PlayerPrefs.GetFloat ("SoundVolume") == 0) 
+		if (PlayerPrefs.GetFloat ("SoundVolume", 0.5f) == 0) 
 		{
 			if (audioSource) 
 			{

@@ -9,8 +9,7 @@ public class UISoundControl : MonoBehaviour {
 	void Awake(){
 
 		audio = GetComponentsInChildren<AudioSource>();
-		// An unsaved SoundVolume reads as 0, so sounds start muted until it's set.
-		if (PlayerPrefs.GetFloat ("SoundVolume") == 0) {
+		if (PlayerPrefs.GetFloat ("SoundVolume", 0.5f) == 0) {
 			foreach(AudioSource audios in audio){
 				if(audios){
 					audios.mute = true;

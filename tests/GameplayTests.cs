@@ -339,6 +339,10 @@ public class GameplayTests : Fresh
         Assert.False(On("Busted"));
         Assert.Equal(4350, Cash);
         Assert.Equal(0, Police());
+        Do("send GameManager PlayerBusted");
+        Assert.Equal("00h 00m 04s", Txt("BustedTimeTxt"));
+        Assert.True(On("BustedVideoPanel"));
+        Assert.False(On("BustedPayPanel"));
     }
 
     [Fact] // 18: watching the video frees the player with no fine
@@ -367,6 +371,10 @@ public class GameplayTests : Fresh
         Assert.False(On("PlayerDead"));
         Assert.Equal(4500, Cash);
         Assert.True(Go("Player").transform.position == Go("PlayerSpawn").transform.position);
+        Do("send GameManager PlayerDead");
+        Assert.Equal("00h 00m 04s", Txt("DeadTimeTxt"));
+        Assert.True(On("DeadVideoPanel"));
+        Assert.False(On("DeadPayPanel"));
     }
 
     [Fact] // 19: the video button recovers the player with no fee
@@ -406,7 +414,7 @@ public class GameplayTests : Fresh
         Assert.Equal(1, Time.timeScale);
     }
 
-    [Fact] // 20: the first pause shows the 2.0 seeded sensitivity; Yes leaves the mission for the main menu
+    [Fact] // 20: the first pause shows the 2.0 seeded sensitivity; Yes leaves the mission (or a declined offer) for the main menu
     public void PauseYesLeavesMission()
     {
         Accept("Gangsters");
@@ -415,6 +423,11 @@ public class GameplayTests : Fresh
         Do("click PauseYes");
         Assert.False(GameManager.Instance.isMissionOn());
         Assert.False(On("TimerHUD"));
+        Engine.Run(0.2f);
+        Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal(1, Time.timeScale);
+        Play();
+        Do("goto MissionPoint_Gangsters", "click OpenMission", "click DeclineMission", "click PauseBtn", "click PauseYes");
         Engine.Run(0.2f);
         Assert.Equal(0, Application.loadedLevel);
         Assert.Equal(1, Time.timeScale);

@@ -300,24 +300,26 @@ public class MenuTests : Fresh
         Assert.Equal("Click", s.tempSource.lastPlayed.name);
     }
 
-    [Fact] // 8: menu music on the menu, gameplay music on switch; sources mute while the saved sound volume is 0
+    [Fact] // 8: unsaved volumes play at 0.5; gameplay music in Gameplay; back in the menu one menu track; sources mute while the saved sound volume is 0
     public void MusicSwitchAndMute()
     {
         var s = SoundController.Instance.sounds;
         Assert.False(s.mainMenuSource.mute);
         Assert.True(s.gamePlaySource.mute);
-        SoundController.Instance.PlayGamePlaySound();
+        Assert.False(Go("MenuAmbience").GetComponent<AudioSource>().mute);
+        Assert.False(Go("SfxCoins").GetComponent<AudioSource>().mute);
+        Play();
         Assert.True(s.mainMenuSource.mute);
         Assert.False(s.gamePlaySource.mute);
-        Assert.True(Go("MenuAmbience").GetComponent<AudioSource>().mute);
-        Assert.True(Go("SfxCoins").GetComponent<AudioSource>().mute);
-        PlayerPrefs.SetFloat("SoundVolume", 0.5f);
+        PlayerPrefs.SetFloat("SoundVolume", 0f);
         Engine.LoadScene(0);
         Engine.Frame();
+        Assert.Equal(1, Count("MainMenuMusic"));
         Assert.False(s.mainMenuSource.mute);
+        Assert.Equal(0.5f, s.mainMenuSource.volume);
         Assert.True(s.gamePlaySource.mute);
-        Assert.False(Go("MenuAmbience").GetComponent<AudioSource>().mute);
-        Assert.False(Go("SfxSwoosh").GetComponent<AudioSource>().mute);
+        Assert.True(Go("MenuAmbience").GetComponent<AudioSource>().mute);
+        Assert.True(Go("SfxSwoosh").GetComponent<AudioSource>().mute);
     }
 
     [Fact] // 9: Exit yes quits the application

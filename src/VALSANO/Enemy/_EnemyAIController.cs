@@ -76,9 +76,7 @@ namespace VALSANO.Enemy
             agentStoppingDistance = agent.stoppingDistance;
 
             audioSource = gameObject.GetComponent<AudioSource>();
-            // PlayerPrefs.GetFloat returns 0 for a missing key, so with no saved volume the
-            // soldier starts muted.
-            if (PlayerPrefs.GetFloat("SoundVolume") == 0)
+            if (PlayerPrefs.GetFloat("SoundVolume", 0.5f) == 0)
             {
                 if (audioSource)
                 {
