@@ -406,7 +406,7 @@ public static class GameplayScene
         var heli = go.AddComponent<HeliAIController>();
         heli.startMove = true;
         heli.heliDestroyType = HeliAIController.HeliDestroyType.Normal;
-        heli.engine = new HeliAIController.Engine { power = 100, fireParticle = heliFire };
+        heli.engine = new HeliAIController.Engine { power = 100, fireParticle = heliFire, destroySound = new AudioClip { name = "HeliCrash" } };
         heli.engine.powerBar = Image(name + "PowerBar", Panel(name + "PowerBarBG", go.transform, false).transform, true);
         heli.fire = new HeliAIController.FireGameObject { bulletPrefab = heliBullet, range = 60,
             firePoint = Obj(name + "FirePoint", go.transform, new Vector3(0, -3, 0)), fireSound = new AudioClip { name = "HeliGun" } };
@@ -431,7 +431,7 @@ public static class GameplayScene
         ai.reloadTime = 2;
         ai.fireSound = new AudioClip { name = "Rifle" };
         ai.life = new _EnemyAIController.Life { health = 100, currentHealth = 100, ragdoll = ragdoll,
-            deadSound = new AudioClip { name = "Scream" } };
+            deadSound = new AudioClip { name = "Scream", length = 1.5f } };
         ai.life.healthBar = Image(name + "HealthBar", Panel(name + "HealthBarBG", go.transform, false).transform, true);
         return ai;
     }

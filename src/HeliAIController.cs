@@ -99,6 +99,7 @@ public class HeliAIController : MonoBehaviour
         {
             engine.isDestory = true;
             audioSource.clip = engine.destroySound;
+            audioSource.Play();
 
             // The spline is stopped and removed so physics takes over. A z spin of 1.25 (0.25 × 5)
             // tips the helicopter as it falls.

@@ -101,9 +101,9 @@ public void OnDrag(PointerEventData data)
 	// Keeps the knob inside a circle of radius MovementRange around the rest position.
 	transform.position = Vector3.ClampMagnitude (new Vector3 (newPos.x, newPos.y, newPos.z), MovementRange) + m_StartPos;
 	UpdateVirtualAxes(transform.position);
-	// With AutoSprint, every drag event holds LeftStickClick while the knob's y position is above
-	// 5 and releases it otherwise.
-	if (AutoSprint && transform.position.y > 5.0f) {
+	// With AutoSprint, every drag event holds LeftStickClick while the knob is more than 5 above
+	// its rest position and releases it otherwise.
+	if (AutoSprint && transform.position.y - m_StartPos.y > 5.0f) {
 		CrossPlatformInputManager.SetButtonDown ("LeftStickClick");
 	} else {
 		CrossPlatformInputManager.SetButtonUp ("LeftStickClick");
@@ -135,6 +135,14 @@ public void OnPointerDown(PointerEventData data) {
 	isGettingInputForHeli =  true;
 }
 
+
+/// <summary>
+/// Axes removed on disable are registered again when the joystick is enabled once more.
+/// </summary>
+void OnEnable()
+{
+	CreateVirtualAxes();
+}
 
 /// <summary>
 /// The null checks limit removal to axes this instance created itself.

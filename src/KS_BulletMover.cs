@@ -61,7 +61,8 @@ public class KS_BulletMover : MonoBehaviour
                 Destroy(gameObject);
             }
 
-            else if(!col.gameObject.tag.Equals(this.tag))
+            // A miss is one that matches none of the tags; its effect spawns once.
+            else if(System.Array.IndexOf(targetTag, col.gameObject.tag) < 0 && !col.gameObject.tag.Equals(this.tag))
             {
                 print("else here");
                 GameObject effect = Instantiate(hitEffect, gameObject.transform.position, Quaternion.identity);
@@ -69,6 +70,7 @@ public class KS_BulletMover : MonoBehaviour
                 Destroy(effect, 3);
                 print("col.GameObject.Name :" + col.gameObject.name + "TAG :" + col.gameObject.tag);
                 Destroy(gameObject);
+                break;
             }
         }
     }

@@ -40,8 +40,8 @@ public class PoliceFine : MonoBehaviour
         if(fillThreat >= maxThreatLevel){
             OnSiren = true;
         }else{
-            // Below the maximum the icon is reset to white, but OnSiren is never cleared here, so
-            // blinking continues until disable.
+            // Below the maximum the icon is reset to white and stops blinking.
+            OnSiren = false;
             iconPolice.color = Color.white;
         }
     }

@@ -24,7 +24,7 @@ public class Settings : BaseUI
         // Checked on disable because SoundController may already be destroyed during scene
         // teardown.
         if(SoundController.Instance){
-            SoundController.Instance.RegisterEvent();
+            SoundController.Instance.UnRegisterEvent();
         }
     }
     void Start()

@@ -653,7 +653,7 @@ public class GameplayTests : Fresh
 
     static Vector3 Pos(string n) { return Go(n).transform.position; }
 
-    [Fact] // 28: the helicopter stick feeds its two axes within range and the held flag; release zeroes them
+    [Fact] // 28: the helicopter stick feeds its two axes within range and the held flag; release zeroes them; auto sprint only pushed up; axes again after re-enabling
     public void HeliStickAxes()
     {
         var stick = Go("HeliStick").GetComponent<HeliInputJoystick>();
@@ -668,6 +668,16 @@ public class GameplayTests : Fresh
         Assert.Equal(0f, CrossPlatformInputManager.GetAxis("Move Horizontal"), 3);
         Assert.False(stick.getHelliInput());
         Assert.True(At("HeliStick") == new Vector2(800, 150));
+        stick.AutoSprint = true;
+        Do("drag HeliStick 800 100");
+        Assert.False(CrossPlatformInputManager.GetButton("LeftStickClick"));
+        Do("drag HeliStick 800 200");
+        Assert.True(CrossPlatformInputManager.GetButton("LeftStickClick"));
+        Do("release HeliStick");
+        stick.gameObject.SetActive(false);
+        stick.gameObject.SetActive(true);
+        Do("drag HeliStick 850 150");
+        Assert.Equal(0.5f, CrossPlatformInputManager.GetAxis("Move Horizontal"), 3);
     }
 
     [Fact] // 29: an object turns to its target

@@ -48,7 +48,10 @@ namespace UnityEngine
         }
     }
 
-    public partial class AudioClip : Object { }
+    public partial class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
 
     public partial class AudioSource : Behaviour
     {
@@ -60,6 +63,16 @@ namespace UnityEngine
         public AudioClip lastPlayed { get; private set; }
         public void Play() { isPlaying = true; lastPlayed = clip; }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { lastPlayed = oneShot; }
+        /// <summary>Plays the clip on a new "One shot audio" object there, removed when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(go, clip.length);
+        }
     }
 
     public partial class Shader : Object

@@ -233,9 +233,7 @@ namespace VALSANO.Enemy
 
         void Chase()
         {
-            // These are two separate ifs, not if/else. After switching back to patrol, the second
-            // check still tests remainingDistance and can move the soldier to AIMING in the same
-            // pass.
+            // Switching back to patrol skips the aiming check, so the soldier walks its path again.
             if (getPlayerDistance() > targetRange)
             {
                 state = State.PETROLING;
@@ -245,7 +243,7 @@ namespace VALSANO.Enemy
             }
             // remainingDistance is measured to the player position taken when the chase began;
             // Chase itself never refreshes the destination.
-            if (agent.enabled && agent.remainingDistance < (chaseStopDist + agentStoppingDistance))
+            else if (agent.enabled && agent.remainingDistance < (chaseStopDist + agentStoppingDistance))
             {
                 agent.isStopped = true;
                 agent.speed = 0;
@@ -397,6 +395,11 @@ namespace VALSANO.Enemy
             {
                 life.isDead = true;
                 audioSource.clip = life.deadSound;
+                // The soldier's own source goes with it below, so the clip plays from where it fell.
+                if (!audioSource.mute)
+                {
+                    AudioSource.PlayClipAtPoint(life.deadSound, transform.position);
+                }
                 // The enum's zero value is reported as a Commando death as well.
                 if (type.Equals(Type.Commando) || type == default(Type))
                 {
