@@ -30,7 +30,7 @@ public class Destroyables : MonoBehaviour
         foreach (GameObject parts in BodyParts)
         {
             // Parts that already have a Rigidbody skip setup but still receive the force.
-            if (!(bool)parts.GetComponent<Rigidbody>())
+            if (!parts.GetComponent<Rigidbody>())
             {
                 parts.AddComponent<Rigidbody>();
                 GameObject spawnObj = GameObject.Instantiate(ExplosionEffect, parts.transform);
@@ -42,7 +42,7 @@ public class Destroyables : MonoBehaviour
 
         foreach (GameObject parts in BodyParts)
         {
-            if ((bool)parts.GetComponent<Rigidbody>())
+            if (parts.GetComponent<Rigidbody>())
             {
                 parts.GetComponent<Rigidbody>().AddExplosionForce(force, transform.position + new Vector3(0, -2, 0), radius, upwardsModifier, forceMode);
                 GameObject.Destroy(parts, 10);

@@ -416,7 +416,7 @@ public class GameManager : MonoBehaviour {
         // Create Mission Here..
         if (CurrentMission.getMissionPrefab() != null)
         {
-            GameObject temp = Instantiate(CurrentMission.getMissionPrefab()) as GameObject;
+            GameObject temp = Instantiate(CurrentMission.getMissionPrefab());
             if (transform.GetChild(0))
             {
                 // The false keeps the prefab's local transform, placed relative to the container.

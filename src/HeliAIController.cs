@@ -92,7 +92,7 @@ public class HeliAIController : MonoBehaviour
         engine.powerBar.gameObject.transform.parent.gameObject.transform.LookAt(Camera.main.gameObject.transform);
         engine.currentPower -= damage;
         // The bar shows the remaining fraction, e.g. power 200 and currentPower 50 give 0.25.
-        engine.powerBar.fillAmount = (float)(engine.currentPower / engine.power);
+        engine.powerBar.fillAmount = engine.currentPower / engine.power;
 
         // isDestory limits the crash to the first time power reaches zero.
         if (engine.currentPower <= 0 && !engine.isDestory)

@@ -30,7 +30,7 @@ public class MissionWeaponStore : MonoBehaviour
                 // The bought gun is spawned hidden; the store keeper reveals it when the handover
                 // animation drops it.
                 GameObject gun =
-                        (GameObject)Instantiate(_store.gunPrefab,
+                        Instantiate(_store.gunPrefab,
                         _store.gunShowPoint.position,
                         _store.gunShowPoint.rotation);
                 gun.SetActive(false);
@@ -48,7 +48,7 @@ public class MissionWeaponStore : MonoBehaviour
             if (index.Equals(_store.weaponType.GetHashCode()))
             {
                 GameObject ammo =
-                         (GameObject)Instantiate(_store.ammoPrefab,
+                         Instantiate(_store.ammoPrefab,
                          _store.ammoShowPoint.position,
                          _store.ammoShowPoint.rotation);
                 ammo.SetActive(false);

@@ -387,7 +387,7 @@ namespace VALSANO.Enemy
                 life.healthBar.transform.parent.gameObject.SetActive(true);
 
             life.currentHealth -= dmg;
-            life.healthBar.fillAmount = (float)(life.currentHealth / life.health);
+            life.healthBar.fillAmount = life.currentHealth / life.health;
 
             // isDead makes the death handling run once. The soldier is destroyed at once, and its
             // ragdoll 8 seconds later.
