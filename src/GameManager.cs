@@ -14,7 +14,7 @@ public class GameManager : MonoBehaviour {
 	{
 		Normal,Mission
 	};
-	public GameManager.GameStates GameStatus;
+	public GameStates GameStatus;
 	private bool isOnMission = false;
 	public float CurrentTime = 0;
     public float RideTime = 0;
@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour {
 	{
         totalCivilianKills++;
 		if(uiManager) {uiManager.UpdateCivilianKills(totalCivilianKills);}
-        if (CurrentMission.activatePolice || GameStatus.Equals(GameManager.GameStates.Normal))
+        if (CurrentMission.activatePolice || GameStatus.Equals(GameStates.Normal))
         {
             ThreatLevel++;
             // Threat rises even without a UI, but police spawn only when uiManager is set.
@@ -370,8 +370,8 @@ public class GameManager : MonoBehaviour {
     public void ResetMissionState()
 	{
 		isOnMission = false;
-        if (!GameStatus.Equals(GameManager.GameStates.Normal)) {
-            GameStatus = GameManager.GameStates.Normal;
+        if (!GameStatus.Equals(GameStates.Normal)) {
+            GameStatus = GameStates.Normal;
         }
 
         ThreatLevel = totalTargetKills = totalCivilianKills = 0;
@@ -411,7 +411,7 @@ public class GameManager : MonoBehaviour {
 
 		isOnMission = true;
 		timesUP = false;
-		if(!GameStatus.Equals(GameManager.GameStates.Mission)) {GameStatus = GameManager.GameStates.Mission;}
+		if(!GameStatus.Equals(GameStates.Mission)) {GameStatus = GameStates.Mission;}
 
         // Create Mission Here..
         if (CurrentMission.getMissionPrefab() != null)

@@ -19,7 +19,7 @@ public class StoreKeeper : MonoBehaviour {
 
     private const string animatorItem = "Item";
 
-    public StoreKeeper.StoreItem[] storeItem;
+    public StoreItem[] storeItem;
 
     GameObject userItem;
 

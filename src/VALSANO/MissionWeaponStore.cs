@@ -17,11 +17,11 @@ public class MissionWeaponStore : MonoBehaviour
 
     public StoreKeeper storeKeeper;
     public Transform cameraLookAt;
-    public MissionWeaponStore.WeaponStore[] weaponStore;
+    public WeaponStore[] weaponStore;
 
     public void ShowGun(int index)
     {
-        foreach (MissionWeaponStore.WeaponStore _store in weaponStore)
+        foreach (WeaponStore _store in weaponStore)
         {
             // The index must equal the weapon type's enum value, since an enum's hash code is its
             // underlying value.
@@ -43,7 +43,7 @@ public class MissionWeaponStore : MonoBehaviour
     }
     public void ShowAmmo(int index)
     {
-        foreach (MissionWeaponStore.WeaponStore _store in weaponStore)
+        foreach (WeaponStore _store in weaponStore)
         {
             if (index.Equals(_store.weaponType.GetHashCode()))
             {
@@ -133,7 +133,7 @@ public class MissionWeaponStoreUI : MonoBehaviour
     /// </summary>
     void UpdatePrice()
     {
-        foreach (MissionWeaponStoreUI.WeaponStoreUI _store in weaponStoreUI)
+        foreach (WeaponStoreUI _store in weaponStoreUI)
         {
             if (_store.ammoPriceText != null)
             {
