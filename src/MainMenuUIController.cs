@@ -63,11 +63,10 @@ public class MainMenuUIController : MonoBehaviour
     {
         if (result == RewardVideoResults.Success && type == RewardType.Cash)
         {
-            int previousCash = 0;
             // The stored total is reread rather than using totalCash, so cash changed elsewhere is
             // not overwritten. For example, a stored 120 plus a reward of 50 gives 170.
-            previousCash = PlayerPrefs.GetInt("TotalCash", 0) + value;
-            PlayerPrefs.SetInt("TotalCash", previousCash);
+            int newCash = PlayerPrefs.GetInt("TotalCash", 0) + value;
+            PlayerPrefs.SetInt("TotalCash", newCash);
             // Refreshes both totalCash and the on-screen label from PlayerPrefs.
             SetCashOnStart();
         }

@@ -77,8 +77,6 @@ public class PlayerCollisionHandler : MonoBehaviour
 	void OnTriggerExit(Collider col)
 	{
 		if (col.gameObject.GetComponent<MissionWeaponStore> ()) {
-			MissionWeaponStore weaponStore = col.gameObject.GetComponent<MissionWeaponStore> ();
-
 			if (GameController.instance.ui.storePermission.activeInHierarchy) {
 				GameController.instance.ui.storePermission.SetActive (false);
 			}

@@ -312,7 +312,7 @@ namespace VALSANO.Enemy
                         {
                             audioSource.PlayOneShot(fireSound);
                         }
-                        GameObject bulletObject = Instantiate(bullet, spawnPoint.transform.position, spawnPoint.transform.rotation);
+                        Instantiate(bullet, spawnPoint.transform.position, spawnPoint.transform.rotation);
                         // currentAmmo counts shots since the last reload. With ammoSize 3, every
                         // third shot starts a reload.
                         currentAmmo++;
