@@ -152,8 +152,7 @@ public class GameManager : MonoBehaviour {
         uiManager = FindObjectOfType<UIManager>();
         for(int i = 0; i < MissionInventory.childCount; i++)
         {
-            GameObject temp = MissionInventory.GetChild(i).gameObject;
-            TotalMissions.Add(temp);
+            TotalMissions.Add(MissionInventory.GetChild(i).gameObject);
         }
 
         uiManager.UpdateCollectedCash(PlayerPrefs.GetInt("TotalCash"));
@@ -416,11 +415,11 @@ public class GameManager : MonoBehaviour {
         // Create Mission Here..
         if (CurrentMission.getMissionPrefab() != null)
         {
-            GameObject temp = Instantiate(CurrentMission.getMissionPrefab());
+            GameObject mission = Instantiate(CurrentMission.getMissionPrefab());
             if (transform.GetChild(0))
             {
                 // The false keeps the prefab's local transform, placed relative to the container.
-                temp.transform.SetParent(transform.GetChild(0), false);
+                mission.transform.SetParent(transform.GetChild(0), false);
             }
             else
             {

@@ -295,9 +295,9 @@ public class HeliAIController : MonoBehaviour
 
                 // An enum's hash is its ordinal, so spawnPoint needs four entries in SpawnSide
                 // order (Left_1 = 0 … Right_2 = 3).
-                int rand = _enemy.spawnSide.GetHashCode();
+                int side = _enemy.spawnSide.GetHashCode();
 
-                GameObject _copySp = Instantiate(specialEnemy.specialEnemyPrefab, specialEnemy.spawnPoint[rand].position, specialEnemy.spawnPoint[rand].rotation);
+                GameObject _copySp = Instantiate(specialEnemy.specialEnemyPrefab, specialEnemy.spawnPoint[side].position, specialEnemy.spawnPoint[side].rotation);
                 // The copy starts inactive so its type and rope point are set before its Awake and
                 // OnEnable run.
                 _copySp.SetActive(false);
@@ -309,8 +309,8 @@ public class HeliAIController : MonoBehaviour
                     _special.type = _enemy.enemyType;
                     if (_enemy.enemyType.Equals(VALSANO.Type.Commando))
                     {
-                        _copySp.transform.parent = specialEnemy.spawnPoint[rand];
-                        _special.ropeJumpPoint = specialEnemy.spawnPoint[rand];
+                        _copySp.transform.parent = specialEnemy.spawnPoint[side];
+                        _special.ropeJumpPoint = specialEnemy.spawnPoint[side];
                     }
                 
                 

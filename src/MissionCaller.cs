@@ -26,9 +26,9 @@ public class MissionCaller : MonoBehaviour {
        
         playerMsg.text = string.Empty;
         // Stops the previous typing so reopening the panel does not interleave two messages.
-        int rand1 = Random.Range(0, callerMessages.Length);
+        int callerIndex = Random.Range(0, callerMessages.Length);
         StopAllCoroutines();
-        StartCoroutine(typeMessageCaller(callerMessages[rand1]));
+        StartCoroutine(typeMessageCaller(callerMessages[callerIndex]));
     }
     IEnumerator typeMessageCaller(string msg)
     {
@@ -39,8 +39,8 @@ public class MissionCaller : MonoBehaviour {
             yield return new WaitForSeconds(0.0001f);
             callerMsg.text += c;
         }
-        int rand1 = Random.Range(0, playerMessages.Length);
-        StartCoroutine(typeMessagePlayer(playerMessages[rand1]));
+        int playerIndex = Random.Range(0, playerMessages.Length);
+        StartCoroutine(typeMessagePlayer(playerMessages[playerIndex]));
     }
     IEnumerator typeMessagePlayer(string msg)
     {

@@ -50,26 +50,25 @@ public class Settings : BaseUI
 
     public void UpdateSensitivity()
     {
-        float temp = sensitivitySlider.value;
-        PlayerPrefs.SetFloat("MouseSensitivity", temp);
+        PlayerPrefs.SetFloat("MouseSensitivity", sensitivitySlider.value);
     }
     public void UpdateMusic()
     {
-        float temp = musicSlider.value;
-        PlayerPrefs.SetFloat("MusicVolume", temp);
+        float volume = musicSlider.value;
+        PlayerPrefs.SetFloat("MusicVolume", volume);
         // Null check avoids an exception when nothing has subscribed.
         if (onMusicVolume != null)
         {
-            onMusicVolume(temp);
+            onMusicVolume(volume);
         }
     }
     public void UpdateSound()
     {
-        float temp = soundSlider.value;
-        PlayerPrefs.SetFloat("SoundVolume", temp);
+        float volume = soundSlider.value;
+        PlayerPrefs.SetFloat("SoundVolume", volume);
         if (onSoundVolume != null)
         {
-            onSoundVolume(temp);
+            onSoundVolume(volume);
         }
     }
     public void CloseSettings()
