@@ -30,7 +30,6 @@ public bool isGettingInputForHeli = false;
 private void Start()
 {
 	m_StartPos = transform.position;
-	CreateVirtualAxes();
 
 }
 
@@ -137,7 +136,8 @@ public void OnPointerDown(PointerEventData data) {
 
 
 /// <summary>
-/// Axes removed on disable are registered again when the joystick is enabled once more.
+/// Runs before Start, so this also registers the axes the first time; axes removed on disable are
+/// registered again when the joystick is enabled once more.
 /// </summary>
 void OnEnable()
 {
